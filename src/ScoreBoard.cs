@@ -123,14 +123,13 @@ public class ScoreBoard : BasePanel {
 				Singleton<GameManager>.Instance.CurrentDayIndex = 1;
 				Singleton<GameManager>.Instance.CurrentMonth ++;
 			}
-			// Checks run from the first threshold, so a later branch is only reached when the
-			// earlier comparison fails.
-			if (Singleton<GameManager>.Instance.TotalDaysCount > Singleton<GameManager>.Instance.trainingdays) {
-				Singleton<GameManager>.Instance.currDifficultyLevel = GameManager.DifficultyLevel.BeginnerLevel;
+			// Checks run from the highest threshold down, as in GameManager.Awake.
+			if (Singleton<GameManager>.Instance.TotalDaysCount > Singleton<GameManager>.Instance.midLevelDays) {
+				Singleton<GameManager>.Instance.currDifficultyLevel = GameManager.DifficultyLevel.AdvancedLevel;
 			} else	if (Singleton<GameManager>.Instance.TotalDaysCount > Singleton<GameManager>.Instance.beginnerDays) {
 				Singleton<GameManager>.Instance.currDifficultyLevel = GameManager.DifficultyLevel.MidLevel;
-			} else	if (Singleton<GameManager>.Instance.TotalDaysCount > Singleton<GameManager>.Instance.midLevelDays) {
-				Singleton<GameManager>.Instance.currDifficultyLevel = GameManager.DifficultyLevel.AdvancedLevel;
+			} else	if (Singleton<GameManager>.Instance.TotalDaysCount > Singleton<GameManager>.Instance.trainingdays) {
+				Singleton<GameManager>.Instance.currDifficultyLevel = GameManager.DifficultyLevel.BeginnerLevel;
 			} else {
 				Singleton<GameManager>.Instance.currDifficultyLevel = GameManager.DifficultyLevel.Training;
 			}

@@ -1,0 +1,5 @@
+/// <summary>
+/// The player's own record; GameManager holds one and nothing reads it yet.
+/// </summary>
+public class Player {
+}
