@@ -231,7 +231,7 @@ public static class Scene
         set("scoreLb", () => { UILabel l = Label(root, "Score", "0"); Tween<TweenScale>(l.gameObject, 0.3f); return l; });
         set("scoreAddLb", () => Fading(Label(root, "ScoreAdd", "")));
         set("addedtimeLb", () => Fading(Label(root, "AddedTime", "")));
-        set("goLb", () => { UILabel l = Label(root, "Go", "", false); Tween<TweenScale>(l.gameObject); Tween<TweenAlpha>(l.gameObject); return l; });
+        set("goLb", () => { UILabel l = Label(root, "Go", "", false); Tween<TweenScale>(l.gameObject); Tween<TweenAlpha>(l.gameObject).to = 0; return l; });
         set("endServiceLb", () => Label(root, "EndService", "End of service", false));
         set("timeoutLb", () => Label(root, "TimeOut", "Time out", false));
         set("expressionLb", () => Label(root, "Expression", "", false));

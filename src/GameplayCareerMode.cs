@@ -334,6 +334,7 @@ public class GameplayCareerMode : BasePanel {
 
 	private void PressedWrongOption() {
 		offset = 15f;
+		currScoreValue = 0;
 		ticks[0].SetActive(false);
 		ticks[1].SetActive(false);
 		ticks[2].SetActive(false);

@@ -435,6 +435,7 @@ public class Gameplay_Burger : BasePanel
     private void PressedWrongOption()
     {
         offset = 15;
+        currScoreValue = 0;
 
         ticks[0].SetActive(false);
         ticks[1].SetActive(false);

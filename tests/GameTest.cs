@@ -111,10 +111,11 @@ public abstract class GameTest
         Wait(Engine.FrameTime);
     }
 
-    /// <summary>Lets game time pass, a tenth of a second at a time, until the condition holds; at most five minutes.</summary>
+    /// <summary>Lets game time pass, a tenth of a second at a time, until the condition holds (at most five minutes), and one frame more.</summary>
     protected static void WaitUntil(Func<bool> condition)
     {
         for (int i = 0; i < 3000 && !condition(); i++) Wait(0.1f);
         Assert.True(condition());
+        Wait(Engine.FrameTime);
     }
 }

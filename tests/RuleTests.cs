@@ -1,0 +1,165 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Mode = GameManager.GameMode;
+using Level = GameManager.DifficultyLevel;
+
+/// <summary>The rules and error paths that the jobs rest on.</summary>
+public class RuleTests : GameTest
+{
+    [Fact]
+    public void WinSkipsEverySeventhDayIndexAndRollsTheMonthOver()
+    {
+        Load(("CurrentDayIndex", 6));
+        ShowScoreBoard(Mode.CareerMode, 30, 30);
+        Assert.Equal((8, 1), (Manager.CurrentDayIndex, Manager.CurrentMonth));
+        Load(("CurrentDayIndex", 28), ("CurrentMonth", 2));
+        ShowScoreBoard(Mode.CareerMode, 30, 30);
+        Assert.Equal((1, 3), (Manager.CurrentDayIndex, Manager.CurrentMonth));
+    }
+
+    [Fact]
+    public void WinSetsTheDifficultyFromTheNewTotalAtEachThreshold()
+    {
+        var cases = new[] { (3, Level.Training), (4, Level.BeginnerLevel), (10, Level.BeginnerLevel), (11, Level.MidLevel), (15, Level.MidLevel), (16, Level.AdvancedLevel) };
+        foreach (var (total, level) in cases)
+        {
+            Load(("TotalDaysCount", total));
+            ShowScoreBoard(Mode.CareerMode, 30, 30);
+            Assert.Equal(level, Manager.currDifficultyLevel);
+        }
+    }
+
+    [Fact]
+    public void TargetsRiseAfterWinsAndTheTenthDayResetsTheCareerTarget()
+    {
+        Load(("TotalDaysCount", 9), ("CareerModeTarget", 40));
+        ShowScoreBoard(Mode.CareerMode, 40, 40);
+        Assert.Equal(65, Manager.CareerModeTarget);
+        Load();
+        ShowScoreBoard(Mode.TimerMode, 49, 50);
+        Assert.Equal(50, Manager.TimerModeTarget);
+        ShowScoreBoard(Mode.TimerMode, 50, 50);
+        Assert.Equal(73, Manager.TimerModeTarget);
+    }
+
+    [Fact]
+    public void AWinUnlocksAtMostOneItem()
+    {
+        Load(("TotalDaysCount", 10));
+        ShowScoreBoard(Mode.CareerMode, 30, 30);
+        Assert.Equal(1, Manager.UnlockItemIndex);
+        Assert.False(Manager.burgershop_adonsList["1"].isLocked);
+        Assert.True(Manager.burgershop_itemsList["4"].isLocked);
+    }
+
+    [Fact]
+    public void ScoreboardRoundsCashAndCoinsDown()
+    {
+        Load();
+        ShowScoreBoard(Mode.CareerMode, 25, 100);
+        Wait(3);
+        Assert.Equal(("18", "7"), (Text("Cash"), Text("Coins")));
+    }
+
+    [Fact]
+    public void WrongFirstTapHighlightsAndALaterOneTrashesBothRestartingTheOrder()
+    {
+        Load();
+        Tap("Play", "Career", "Play");
+        Wait(2);
+        var (layers, _) = Order();
+        Assert.True(Button("1").transform.Find("hand").gameObject.activeSelf);
+        Output();
+        Tap(layers[1]);
+        Assert.Contains("sound: wrongOptionSound", Output());
+        Assert.True(Find("BottomBunHint").GetComponent<TweenAlpha>().isPlaying);
+        Tap("1", "2");
+        Assert.Contains("sound: trashSound", Output());
+        Assert.True(Button("1").transform.Find("hand").gameObject.activeSelf);
+        Wait(0.3f);
+        Assert.Empty(Children(Find("Burger")));
+        Assert.Equal(layers, Order().layers);
+        ServeOrder();
+        Wait(1);
+        Assert.Equal(layers.Count.ToString(), Text("Score"));
+    }
+
+    [Fact]
+    public void CreatorCapsTheStackAtTwentyOneLayersAndTheTopBunClosesIt()
+    {
+        Load(("TotalDaysCount", 5));
+        Tap("Play", "Creator", "1");
+        for (int i = 1; i < 21; i++) Tap("3");
+        Output();
+        Tap("3");
+        Assert.Contains("sound: wrongOptionSound", Output());
+        Assert.Equal(21, Children(Find("Burger")).Count);
+        Tap("2");
+        Assert.Equal(22, Children(Find("Burger")).Count);
+        Assert.All(Enumerable.Range(1, 12), i => Assert.False(Button(i.ToString()).GetComponent<Button>().Tappable));
+        Assert.True(Button("13").GetComponent<Button>().Tappable);
+        Tap("13", "13", "13", "13", "13");
+        Assert.Equal(4, Children(Find("Drinks")).Count);
+    }
+
+    [Fact]
+    public void DrinksTakeTheSlotsOfTheirLayoutForOneTwoAndFour()
+    {
+        Load(("TotalDaysCount", 5), ("UnlockItemIndex", 1), ("CareerModeTimer", 900));
+        PlayerPrefs.SetString("1_burgershop_adon", "False");
+        Tap("Play", "Career", "Play");
+        Wait(2);
+        var expected = new Dictionary<int, float[]> { { 1, new[] { 0f } }, { 2, new[] { -30f, 30f } }, { 4, new[] { -90f, -30f, 30f, 90f } } };
+        var seen = new HashSet<int>();
+        for (int tray = 0; tray < 100 && seen.Count < 3; tray++)
+        {
+            int drinks = Order().drinks.Count;
+            ServeOrder();
+            if (drinks > 0)
+            {
+                Assert.Equal(expected[drinks], Children(Find("Drinks")).Select(go => go.transform.localPosition.x));
+                seen.Add(drinks);
+            }
+            Wait(1);
+        }
+        Assert.Equal(3, seen.Count);
+    }
+
+    [Fact]
+    public void ADuplicateGameManagerDestroysItself()
+    {
+        Load();
+        GameManager original = Manager;
+        var duplicate = new GameObject("GameManager");
+        duplicate.tag = "GameManager";
+        duplicate.SetActive(false);
+        duplicate.AddComponent<GameManager>();
+        duplicate.SetActive(true);
+        Wait(Engine.FrameTime);
+        Assert.False(duplicate);
+        Assert.Same(original, GameManager.Instance);
+    }
+
+    [Fact]
+    public void ReachingDayFiveOpensTheModesWithConfettiOnce()
+    {
+        Load(("TotalDaysCount", 4));
+        Tap("Play");
+        ShowScoreBoard(Mode.CareerMode, 30, 30);
+        WaitUntil(() => Find("Continue").activeSelf);
+        Output();
+        Tap("Continue");
+        Assert.Equal(GameNavigationController.GameState.ModeSelection, State);
+        Assert.True(Find("Confetti").activeSelf);
+        Assert.Contains("sound: celebrationSound", Output());
+        Assert.Equal(1f, Button("Timer").GetComponent<UITexture>().alpha);
+        Assert.False(Button("Background").GetComponent<Collider>().enabled);
+        GameNavigationController.Instance.PopMenuToState(GameNavigationController.GameState.ModeSelection);
+        Wait(Engine.FrameTime);
+        Assert.False(Find("Confetti").activeSelf);
+        Tap("Creator");
+        Assert.Equal(GameNavigationController.GameState.MakerMode, State);
+    }
+}
