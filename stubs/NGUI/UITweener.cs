@@ -10,7 +10,7 @@ public abstract class UITweener : MonoBehaviour
     private float factor;
     private int direction = 1;
     private bool playing;
-    private bool started;
+    private bool begun;
     private float delayLeft;
 
     public bool isPlaying
@@ -20,7 +20,7 @@ public abstract class UITweener : MonoBehaviour
 
     public void ResetToBeginning()
     {
-        started = false;
+        begun = false;
         factor = direction > 0 ? 0 : 1;
         Sample(factor);
     }
@@ -44,9 +44,9 @@ public abstract class UITweener : MonoBehaviour
     private void Update()
     {
         if (!playing) return;
-        if (!started)
+        if (!begun)
         {
-            started = true;
+            begun = true;
             delayLeft = delay;
         }
         if (delayLeft > 0)

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's Object: names, the engine's null test for destroyed objects,
 // Destroy, Instantiate and FindObjectOfType. Not the engine; just enough for the game's scripts.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
