@@ -200,7 +200,7 @@ public static class Scene
         modes.timeModeBtn.AddComponent<UITexture>().mainTexture = Picture("timer");
         modes.creatorModeBtn = MakeButton(root, "Creator", "BurgerModeClicked");
         modes.creatorModeBtn.AddComponent<UITexture>().mainTexture = Picture("creator");
-        modes.textPopup = Label(root, "Hint", "Win five career days to open this mode").gameObject;
+        modes.textPopup = Label(root, "Hint", "Reach career day 5 to open this mode").gameObject;
         TweenPosition popup = Tween<TweenPosition>(modes.textPopup);
         popup.from = modes.textPopup.transform.localPosition = new Vector3(0, -1000, 0);
         modes.confettiParticle = Image(root, "Confetti", "confetti", false).gameObject;
