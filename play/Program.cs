@@ -55,11 +55,12 @@ public static class Program
                 Console.WriteLine("no object " + (target == null ? words[1] : words[3]));
                 return false;
             }
+            Collider touched = argument == null ? null : argument.GetComponent<Collider>();
             if (argument == null) target.SendMessage(words[2]);
-            else target.SendMessage(words[2], argument.GetComponent<Collider>());
+            else target.SendMessage(words[2], touched);
             Engine.Advance(Engine.FrameTime);
             if (argument != null)
-                Console.WriteLine(argument.name + ": scale " + argument.transform.localScale.x.ToString("0.0#", CultureInfo.InvariantCulture) + ", collider " + (argument.GetComponent<Collider>().enabled ? "on" : "off"));
+                Console.WriteLine(argument.name + ": scale " + argument.transform.localScale.x.ToString("0.0#", CultureInfo.InvariantCulture) + ", collider " + (touched.enabled ? "on" : "off"));
         }
         else
         {

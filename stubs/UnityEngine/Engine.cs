@@ -99,15 +99,7 @@ namespace UnityEngine
 
         private static void DestroyPending()
         {
-            foreach (Object obj in pendingDestroys.ToArray())
-            {
-                if (obj is GameObject go) DestroyTree(go);
-                else if (obj is Component c && c)
-                {
-                    c.gameObject.components.Remove(c);
-                    c.destroyed = true;
-                }
-            }
+            foreach (GameObject go in pendingDestroys.OfType<GameObject>().ToArray()) DestroyTree(go);
             pendingDestroys.Clear();
             routines.RemoveAll(r => !r.owner);
             invokes.RemoveAll(c => !c.owner);

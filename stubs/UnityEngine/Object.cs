@@ -39,7 +39,7 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        /// <summary>Destroys a GameObject (with its children) or a component at the end of the frame.</summary>
+        /// <summary>Destroys a GameObject with its children at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
             if (obj) Engine.pendingDestroys.Add(obj);
