@@ -272,9 +272,8 @@ public class GameplayCareerMode : BasePanel {
 			if (!isAdon) {
 				rndIndex = GenerateUniqueRandomNumber();
 			} else {
-				// Random.Range with ints excludes the top, so the last unlocked add-on is never
-				// drawn.
-				rndIndex = Random.Range(0, availableItemsCount-1);
+				// Random.Range with ints excludes the top, so this draws from every unlocked add-on.
+				rndIndex = Random.Range(0, availableItemsCount);
 			}
 			burgerSets[currentOption].transform.Find(itemTag).GetChild(i).GetComponent<UITexture>().mainTexture = itemsArray[rndIndex];
 			burgerSets[currentOption].transform.Find(itemTag).GetChild(i).GetComponent<TweenScale>().ResetToBeginning();

@@ -134,7 +134,7 @@ public class Gameplay_Burger : BasePanel
 
         EnableColliders();
 
-        currentOption = UnityEngine.Random.Range(0, burgerSets.Length - 1);
+        currentOption = UnityEngine.Random.Range(0, burgerSets.Length);
         burgerSets[currentOption].SetActive(true);
 
 
@@ -340,7 +340,7 @@ public class Gameplay_Burger : BasePanel
             }
             else
             {
-                rndIndex = UnityEngine.Random.Range(0, itemsArray.Length - 1);
+                rndIndex = UnityEngine.Random.Range(0, itemsArray.Length);
             }
 
             burgerSets[currentOption].transform.Find(itemTag).GetChild(i).GetComponent<UITexture>().mainTexture = itemsArray[rndIndex];
@@ -400,7 +400,7 @@ public class Gameplay_Burger : BasePanel
         NGUITools.DestroyChildren(adonsParent.transform);
 
         burgerSets[currentOption].SetActive(false);
-        currentOption = UnityEngine.Random.Range(0, burgerSets.Length - 1);
+        currentOption = UnityEngine.Random.Range(0, burgerSets.Length);
         burgerSets[currentOption].SetActive(true);
 
 

@@ -146,9 +146,8 @@ public class ScoreBoard : BasePanel {
 				Singleton<GameManager>.Instance.CareerModeTarget = Singleton<GameManager>.Instance.CareerModeTarget + 2;
 			}
 			if (Singleton<GameManager>.Instance.TotalDaysCount % 10 == 0) {
-				// Every tenth day the target is set from the timer value plus 5, replacing the
-				// raised target.
-				Singleton<GameManager>.Instance.CareerModeTarget = Singleton<GameManager>.Instance.CareerModeTimer + 5;
+				// Every tenth day the round gets five more seconds; the target keeps its +2.
+				Singleton<GameManager>.Instance.CareerModeTimer = Singleton<GameManager>.Instance.CareerModeTimer + 5;
 			}
 		} else {
 			MRUtilities.Instance.LogEvent("Target Achieved", "Timer Mode", Singleton<GameManager>.Instance.currScoreTimerMode.ToString());

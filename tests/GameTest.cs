@@ -82,10 +82,16 @@ public abstract class GameTest
         return Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).gameObject).ToList();
     }
 
+    /// <summary>The burger set that shows the order.</summary>
+    protected static GameObject OrderSet()
+    {
+        return Scene.Objects(Scene.CurrentPanel).First(go => go.name.StartsWith("Order") && go.activeInHierarchy);
+    }
+
     /// <summary>The order on show, as a player reads it: the layers bottom up, then the drinks.</summary>
     protected static (List<string> layers, List<string> drinks) Order()
     {
-        GameObject set = Scene.Objects(Scene.CurrentPanel).First(go => go.name.StartsWith("Order") && go.activeInHierarchy);
+        GameObject set = OrderSet();
         var layers = new List<string> { "1" };
         layers.AddRange(Children(set.transform.Find("burger").gameObject).Select(go => go.name));
         layers.Add("2");

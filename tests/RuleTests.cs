@@ -32,11 +32,11 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void TargetsRiseAfterWinsAndTheTenthDayResetsTheCareerTarget()
+    public void TargetsRiseAfterWinsAndTheTenthDayGivesTheCareerRoundFiveSecondsMore()
     {
         Load(("TotalDaysCount", 9), ("CareerModeTarget", 40));
         ShowScoreBoard(Mode.CareerMode, 40, 40);
-        Assert.Equal(65, Manager.CareerModeTarget);
+        Assert.Equal((42, 65), (Manager.CareerModeTarget, Manager.CareerModeTimer));
         Load();
         ShowScoreBoard(Mode.TimerMode, 49, 50);
         Assert.Equal(50, Manager.TimerModeTarget);
@@ -105,26 +105,46 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void DrinksTakeTheSlotsOfTheirLayoutForOneTwoAndFour()
+    public void OrdersDrawEveryUnlockedDrinkAndSetAndDrinksTakeTheSlotsOfTheirLayout()
     {
-        Load(("TotalDaysCount", 5), ("UnlockItemIndex", 1), ("CareerModeTimer", 900));
+        Load(("TotalDaysCount", 5), ("UnlockItemIndex", 2), ("CareerModeTimer", 900));
         PlayerPrefs.SetString("1_burgershop_adon", "False");
+        PlayerPrefs.SetString("2_burgershop_adon", "False");
         Tap("Play", "Career", "Play");
         Wait(2);
         var expected = new Dictionary<int, float[]> { { 1, new[] { 0f } }, { 2, new[] { -30f, 30f } }, { 4, new[] { -90f, -30f, 30f, 90f } } };
         var seen = new HashSet<int>();
-        for (int tray = 0; tray < 100 && seen.Count < 3; tray++)
+        var drinksOrdered = new HashSet<string>();
+        for (int tray = 0; tray < 100 && (seen.Count < 3 || drinksOrdered.Count < 2); tray++)
         {
-            int drinks = Order().drinks.Count;
+            List<string> drinks = Order().drinks;
+            drinksOrdered.UnionWith(drinks);
             ServeOrder();
-            if (drinks > 0)
+            if (drinks.Count > 0)
             {
-                Assert.Equal(expected[drinks], Children(Find("Drinks")).Select(go => go.transform.localPosition.x));
-                seen.Add(drinks);
+                Assert.Equal(expected[drinks.Count], Children(Find("Drinks")).Select(go => go.transform.localPosition.x));
+                seen.Add(drinks.Count);
             }
             Wait(1);
         }
         Assert.Equal(3, seen.Count);
+        Assert.Equal(new[] { "13", "14" }, drinksOrdered.OrderBy(name => name));
+
+        // The timer round orders from every drink and every set; 400 trays miss one by chance less than once in a million.
+        Load(("TotalDaysCount", 5));
+        Tap("Play", "Timer");
+        Wait(6);
+        var sets = new HashSet<string>();
+        drinksOrdered.Clear();
+        for (int tray = 0; tray < 400 && (sets.Count < 19 || drinksOrdered.Count < 6); tray++)
+        {
+            sets.Add(OrderSet().name);
+            drinksOrdered.UnionWith(Order().drinks);
+            ServeOrder();
+            Wait(1);
+        }
+        Assert.Equal(19, sets.Count);
+        Assert.Equal(6, drinksOrdered.Count);
     }
 
     [Fact]
