@@ -176,6 +176,9 @@ public class GameplayBurgerCreator : BasePanel
             else
             {
                 burger.GetComponent<Animation>().Play();
+                // The top bun is always the last layer, so with a layer gone it is no longer on
+                // and item taps are re-enabled.
+                EnableColliders();
             }
             Destroy(ingredients[ingredients.Count - 1]);
             offset -= offsetToRemove[offsetToRemove.Count - 1];
@@ -184,11 +187,6 @@ public class GameplayBurgerCreator : BasePanel
             if (offsetToRemove.Count == 0 || ingredients.Count == 0)
             {
                 isServed = false;
-            }
-            // Below 215 the top bun is no longer on, so item taps are re-enabled.
-            if(offset < 215)
-            {
-                EnableColliders();
             }
         }
     }

@@ -174,6 +174,12 @@ public class GameplayCareerMode : BasePanel {
 	public void IngredientsItemClicked(GameObject item) {
 		// Ingredients must be clicked in list order; only the head of the list is accepted.
 		if (itemsInOption.Count > 0 && int.Parse(item.name) == itemsInOption[0]) {
+			// A wrong pick removes its pieces 0.26 s later; a piece placed before then would go with
+			// them, so they are removed now.
+			if (IsInvoking("DesctroyBurgerItems")) {
+				CancelInvoke("DesctroyBurgerItems");
+				DesctroyBurgerItems();
+			}
 			Singleton<SoundManager>.Instance.PlayBurgerItemSound(int.Parse(item.name) - 1);
 			itemsInOption.RemoveAt(0);
 			itemTxt.mainTexture = Resources.Load<Texture>("items/" + item.name);
@@ -198,6 +204,10 @@ public class GameplayCareerMode : BasePanel {
 			if (itemsInOption.Count == 0 && adonsInOption.Count == 0) {
 				Singleton<SoundManager>.Instance.PlayTargetDoneSound();
 				Singleton<GameManager>.Instance.numOfburgers++;
+				if (adonsCount > 0) {
+					Singleton<GameManager>.Instance.numOfadons++;
+					currScoreValue += 2;
+				}
 				tray.GetComponent<TweenPosition>().PlayForward();
 				DisableColliders();
 				ShowCoinParticles();
@@ -225,6 +235,12 @@ public class GameplayCareerMode : BasePanel {
 
 	public void AdonsItemClicked(GameObject item) {
 		if (adonsInOption.Contains(int.Parse(item.name))) {
+			// A wrong pick removes its pieces 0.26 s later; a piece placed before then would go with
+			// them, so they are removed now.
+			if (IsInvoking("DesctroyBurgerItems")) {
+				CancelInvoke("DesctroyBurgerItems");
+				DesctroyBurgerItems();
+			}
 			// Add-on names are assumed to start at 13, giving sound index 0.
 			Singleton<SoundManager>.Instance.PlayAdonsSound(int.Parse(item.name) - 13);
 			// Only trays of 1, 2 or 4 add-ons have a layout; other counts place no clone.
@@ -243,6 +259,7 @@ public class GameplayCareerMode : BasePanel {
 			}
 			if (itemsInOption.Count == 0 && adonsInOption.Count == 0) {
 				Singleton<SoundManager>.Instance.PlayTargetDoneSound();
+				Singleton<GameManager>.Instance.numOfburgers++;
 				Singleton<GameManager>.Instance.numOfadons++;
 				// Add-on trays score 2 extra points on top of the ingredient points.
 				currScoreValue += 2;
@@ -325,7 +342,10 @@ public class GameplayCareerMode : BasePanel {
 		AssignIngredientItemsToOptions(availableAdons, "drinks", adonsInOption, availableAdonsCount, true);
 		adonsCount = adonsInOption.Count;
 		PopulateMirrorLists();
-		EnableColliders();
+		// After time over the order stays on show but can no longer be served.
+		if (!endServiceLb.gameObject.activeSelf) {
+			EnableColliders();
+		}
 		if (isHandVisible && itemsInOption.Count > 0) {
 			itemsColliders[itemsInOption[0] - 1].transform.Find("hand").gameObject.SetActive(true);
 		}
@@ -389,6 +409,7 @@ public class GameplayCareerMode : BasePanel {
 	private void TimeOver() {
 		Singleton<SoundManager>.Instance.PlayTimeoutSound();
 		Singleton<SoundManager>.Instance.StopInGameLoop();
+		DisableColliders();
 		transparentImage.GetComponent<TweenAlpha>().delay = 0f;
 		transparentImage.GetComponent<TweenAlpha>().duration = 1.5f;
 		transparentImage.GetComponent<TweenAlpha>().PlayReverse();

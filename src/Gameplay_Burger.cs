@@ -191,6 +191,14 @@ public class Gameplay_Burger : BasePanel
         // (top bun).
         if (itemsInOption.Count > 0 && int.Parse(item.name) == itemsInOption[0])
         {
+            // A wrong pick removes its pieces 0.26 s later; a piece placed before then would go
+            // with them, so they are removed now.
+            if (IsInvoking("DesctroyBurgerItems"))
+            {
+                CancelInvoke("DesctroyBurgerItems");
+                DesctroyBurgerItems();
+            }
+
             SoundManager.Instance.PlayBurgerItemSound(int.Parse(item.name) - 1);
 
             // Consuming the head here moves the expectation to the next layer. It is restored from
@@ -223,6 +231,11 @@ public class Gameplay_Burger : BasePanel
             {
                 SoundManager.Instance.PlayTargetDoneSound();
                 GameManager.Instance.numOfburgers++;
+                if (adonsCount > 0)
+                {
+                    GameManager.Instance.numOfadons++;
+                    currScoreValue += 2;
+                }
                 tray.GetComponent<TweenPosition>().PlayForward();
                 DisableColliders();
 
@@ -265,6 +278,14 @@ public class Gameplay_Burger : BasePanel
         // ordered twice needs two taps.
         if (adonsInOption.Contains(int.Parse(item.name)))
         {
+            // A wrong pick removes its pieces 0.26 s later; a piece placed before then would go
+            // with them, so they are removed now.
+            if (IsInvoking("DesctroyBurgerItems"))
+            {
+                CancelInvoke("DesctroyBurgerItems");
+                DesctroyBurgerItems();
+            }
+
             SoundManager.Instance.PlayAdonsSound(int.Parse(item.name) - 13);
 
             // adonsCount, the number of drinks in this order (1, 2 or 4), selects which slot
@@ -295,6 +316,7 @@ public class Gameplay_Burger : BasePanel
             if (itemsInOption.Count == 0 && adonsInOption.Count == 0)
             {
                 SoundManager.Instance.PlayTargetDoneSound();
+                GameManager.Instance.numOfburgers++;
                 GameManager.Instance.numOfadons++;
                 currScoreValue += 2;
                 tray.GetComponent<TweenPosition>().PlayForward();
@@ -428,7 +450,11 @@ public class Gameplay_Burger : BasePanel
         // The mirror is taken after the order is complete. PressedWrongOption rebuilds the lists
         // from this snapshot.
         PopulateMirrorLists();
-        EnableColliders();
+        // After time over the order stays on show but can no longer be served.
+        if (!timeoutLb.gameObject.activeSelf)
+        {
+            EnableColliders();
+        }
     }
 
 
@@ -505,6 +531,7 @@ public class Gameplay_Burger : BasePanel
     {
         SoundManager.Instance.StopInGameLoop();
         SoundManager.Instance.PlayTimeoutSound();
+        DisableColliders();
 
         transparentImage.GetComponent<TweenAlpha>().delay = 0f;
         transparentImage.GetComponent<TweenAlpha>().duration = 1.5f;

@@ -63,6 +63,9 @@ public class JobTests : GameTest
         Assert.NotEmpty(Order().layers);
         WaitUntil(() => Find("Expression").activeSelf);
         Assert.Equal("Oops..\n\nSo Close", Text("Expression"));
+        ServeOrder();
+        Wait(1);
+        Assert.Equal(points.ToString(), Text("Score"));
         WaitUntil(() => State == State.ScoreBoard);
         Wait(2);
         Assert.Equal("x 1", Text("Trays"));
@@ -87,6 +90,10 @@ public class JobTests : GameTest
         Wait(1);
         Assert.Equal("+" + points, Text("AddedTime"));
         Assert.InRange(round.currCountdownValue, before + points - 2, before + points);
+        WaitUntil(() => Find("Expression").activeSelf);
+        ServeOrder();
+        Wait(1);
+        Assert.Equal(points.ToString(), Text("Score"));
     }
 
     [Fact]

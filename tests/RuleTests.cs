@@ -102,6 +102,39 @@ public class RuleTests : GameTest
         Assert.True(Button("13").GetComponent<Button>().Tappable);
         Tap("13", "13", "13", "13", "13");
         Assert.Equal(4, Children(Find("Drinks")).Count);
+        for (int i = 0; i < 5; i++) Tap("Delete");
+        Tap("2");
+        Assert.Equal(22, Children(Find("Burger")).Count);
+
+        // A drink taken off a short stack under its top bun leaves the ingredients closed.
+        for (int i = 0; i < 20; i++) Tap("Delete");
+        Tap("2", "13", "Delete");
+        Assert.False(Button("3").GetComponent<Button>().Tappable);
+    }
+
+    [Fact]
+    public void ATraysDrinksScoreTwoWhicheverListIsFinishedLast()
+    {
+        foreach (string mode in new[] { "Career", "Timer" })
+        {
+            Load(("TotalDaysCount", 12), ("UnlockItemIndex", 1), ("CareerModeTimer", 900), ("TimerModeTimer", 900));
+            PlayerPrefs.SetString("1_burgershop_adon", "False");
+            Tap("Play", mode);
+            if (mode == "Career") Tap("Play");
+            Wait(6);
+            int points = 0;
+            while (Order().drinks.Count == 0)
+            {
+                points += ServeOrder();
+                Wait(1);
+            }
+            var (layers, drinks) = Order();
+            Tap(drinks.ToArray());
+            Tap(layers.ToArray());
+            Wait(1);
+            Assert.Equal((points + layers.Count + 2).ToString(), Text("Score"));
+            Assert.Equal(1, Manager.numOfadons);
+        }
     }
 
     [Fact]
