@@ -277,11 +277,11 @@ public class GameplayCareerMode : BasePanel {
 		}
 	}
 
-	private void AssignIngredientItemsToOptions(Texture[] itemsArray, string itemTag, List<int> itemsList, int availableItemsCount, bool isAdon){
+	private void AssignIngredientItemsToOptions(Texture[] itemsArray, string itemTag, List<int> itemsList, int availableCount, bool isAdon){
 		if(!isAdon) {
 			// rndList holds indices 0..count-1; it is only refilled for ingredients, and callers
 			// clear it between trays.
-			for (int i = 0; i < availableItemsCount; i++) {
+			for (int i = 0; i < availableCount; i++) {
 				rndList.Add(i);
 			}
 		}
@@ -290,7 +290,7 @@ public class GameplayCareerMode : BasePanel {
 				rndIndex = GenerateUniqueRandomNumber();
 			} else {
 				// Random.Range with ints excludes the top, so this draws from every unlocked add-on.
-				rndIndex = Random.Range(0, availableItemsCount);
+				rndIndex = Random.Range(0, availableCount);
 			}
 			burgerSets[currentOption].transform.Find(itemTag).GetChild(i).GetComponent<UITexture>().mainTexture = itemsArray[rndIndex];
 			burgerSets[currentOption].transform.Find(itemTag).GetChild(i).GetComponent<TweenScale>().ResetToBeginning();

@@ -97,9 +97,9 @@ public class Gameplay_Burger : BasePanel
         StartCoroutine(ShowReadyCounter(2f));
     }
 
-    public IEnumerator ShowReadyCounter(float timeX)
+    public IEnumerator ShowReadyCounter(float delay)
     {
-        yield return new WaitForSeconds(timeX);
+        yield return new WaitForSeconds(delay);
         goLb.gameObject.SetActive(true);
         // The label shows 3, 2, 1 and then GO!, one second apart after the initial 2 second wait.
         // The game starts only after GO!.

@@ -55,10 +55,10 @@ public class ScoreBoard : BasePanel {
 		}
 	}
 
-	private IEnumerator ShowScore(UILabel lb, int val, float timeX, string str) {
-		yield return new WaitForSeconds(timeX);
+	private IEnumerator ShowScore(UILabel lb, int val, float delay, string prefix) {
+		yield return new WaitForSeconds(delay);
 		Singleton<SoundManager>.Instance.PlayScoreSound();
-		lb.text = str + val.ToString();
+		lb.text = prefix + val.ToString();
 	}
 
 	private void ShowScoreAnimation() {
