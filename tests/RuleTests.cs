@@ -5,7 +5,7 @@ using Xunit;
 using Mode = GameManager.GameMode;
 using Level = GameManager.DifficultyLevel;
 
-/// <summary>The rules and error paths that the jobs rest on.</summary>
+/// <summary>The rules and error paths that the parts of the game rest on.</summary>
 public class RuleTests : GameTest
 {
     [Fact]

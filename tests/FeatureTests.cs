@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 using State = GameNavigationController.GameState;
 
-/// <summary>One test a job of the design, through the start's scene and taps.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each part of the game, played through the start's scene and taps.</summary>
+public class FeatureTests : GameTest
 {
     [Fact]
     public void MainMenuPlaysMusicOpensTheStoreAndTheModes()
