@@ -174,12 +174,7 @@ public class GameplayCareerMode : BasePanel {
 	public void IngredientsItemClicked(GameObject item) {
 		// Ingredients must be clicked in list order; only the head of the list is accepted.
 		if (itemsInOption.Count > 0 && int.Parse(item.name) == itemsInOption[0]) {
-			// A wrong pick removes its pieces 0.26 s later; a piece placed before then would go with
-			// them, so they are removed now.
-			if (IsInvoking("DesctroyBurgerItems")) {
-				CancelInvoke("DesctroyBurgerItems");
-				DesctroyBurgerItems();
-			}
+			DestroyPendingBurgerItems();
 			Singleton<SoundManager>.Instance.PlayBurgerItemSound(int.Parse(item.name) - 1);
 			itemsInOption.RemoveAt(0);
 			itemTxt.mainTexture = Resources.Load<Texture>("items/" + item.name);
@@ -235,12 +230,7 @@ public class GameplayCareerMode : BasePanel {
 
 	public void AdonsItemClicked(GameObject item) {
 		if (adonsInOption.Contains(int.Parse(item.name))) {
-			// A wrong pick removes its pieces 0.26 s later; a piece placed before then would go with
-			// them, so they are removed now.
-			if (IsInvoking("DesctroyBurgerItems")) {
-				CancelInvoke("DesctroyBurgerItems");
-				DesctroyBurgerItems();
-			}
+			DestroyPendingBurgerItems();
 			// Add-on names are assumed to start at 13, giving sound index 0.
 			Singleton<SoundManager>.Instance.PlayAdonsSound(int.Parse(item.name) - 13);
 			// Only trays of 1, 2 or 4 add-ons have a layout; other counts place no clone.
@@ -379,6 +369,15 @@ public class GameplayCareerMode : BasePanel {
 		burger.GetComponent<TweenAlpha>().ResetToBeginning();
 		adonsParent.GetComponent<TweenScale>().ResetToBeginning();
 		adonsParent.GetComponent<TweenAlpha>().ResetToBeginning();
+	}
+
+	// A wrong pick removes its pieces 0.26 s later; a piece placed before then would go with them,
+	// so a correct tap removes them at once.
+	private void DestroyPendingBurgerItems() {
+		if (IsInvoking("DesctroyBurgerItems")) {
+			CancelInvoke("DesctroyBurgerItems");
+			DesctroyBurgerItems();
+		}
 	}
 
 	private void UpdatePlayerScore() {

@@ -191,13 +191,7 @@ public class Gameplay_Burger : BasePanel
         // (top bun).
         if (itemsInOption.Count > 0 && int.Parse(item.name) == itemsInOption[0])
         {
-            // A wrong pick removes its pieces 0.26 s later; a piece placed before then would go
-            // with them, so they are removed now.
-            if (IsInvoking("DesctroyBurgerItems"))
-            {
-                CancelInvoke("DesctroyBurgerItems");
-                DesctroyBurgerItems();
-            }
+            DestroyPendingBurgerItems();
 
             SoundManager.Instance.PlayBurgerItemSound(int.Parse(item.name) - 1);
 
@@ -278,13 +272,7 @@ public class Gameplay_Burger : BasePanel
         // ordered twice needs two taps.
         if (adonsInOption.Contains(int.Parse(item.name)))
         {
-            // A wrong pick removes its pieces 0.26 s later; a piece placed before then would go
-            // with them, so they are removed now.
-            if (IsInvoking("DesctroyBurgerItems"))
-            {
-                CancelInvoke("DesctroyBurgerItems");
-                DesctroyBurgerItems();
-            }
+            DestroyPendingBurgerItems();
 
             SoundManager.Instance.PlayAdonsSound(int.Parse(item.name) - 13);
 
@@ -489,6 +477,17 @@ public class Gameplay_Burger : BasePanel
 
         burger.GetComponent<TweenScale>().ResetToBeginning();
         adonsParent.GetComponent<TweenScale>().ResetToBeginning();
+    }
+
+    // A wrong pick removes its pieces 0.26 s later; a piece placed before then would go with them,
+    // so a correct tap removes them at once.
+    private void DestroyPendingBurgerItems()
+    {
+        if (IsInvoking("DesctroyBurgerItems"))
+        {
+            CancelInvoke("DesctroyBurgerItems");
+            DesctroyBurgerItems();
+        }
     }
 
     private void UpdatePlayerScore()
